@@ -63,6 +63,8 @@ public class FireData{
 }
 
 public class ShootingPlayer{
+    // Rounds in a battle, the length of rounds.
+    public const int maxRound = 3;
     public Sprite playerIcon;
     public string playerName;
     /// <summary>

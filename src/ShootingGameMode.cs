@@ -1,0 +1,6 @@
+public enum ShootingGameMode
+{
+    Bullet,
+    TimeGame,
+    Battle
+}

@@ -1,0 +1,5 @@
+public enum ShootingTargetType
+{
+    Ring,
+    Mesh
+}

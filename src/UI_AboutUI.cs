@@ -1,0 +1,3 @@
+public class UI_AboutUI : Cyvotor_ComponentSingletonObject<UI_AboutUI>
+{
+}

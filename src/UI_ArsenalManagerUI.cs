@@ -1,0 +1,3 @@
+public class UI_ArsenalManagerUI : Cyvotor_ComponentSingletonObject<UI_ArsenalManagerUI>
+{
+}
