@@ -120,7 +120,7 @@ public static class Scenes
     {
         var info = Add<UI_ShowGameInfo>(name, parent);
         info.infoType = type;
-        info.text = Label("Value", info.transform);
+        info.text = info.gameObject.AddComponent<Text>();
         return info;
     }
 

@@ -246,9 +246,9 @@ public class GameController : Cyvotor_ComponentSingletonObject<GameController>
 				}
 				//player win
 				if (gamingData.roundCount >= 0 || HavePlayerWin ()) {
+					SetPlayerWin ();
 					SetStatus (GameStatus.LevelComplete);
 					playerController.enabled = false;
-					SetPlayerWin ();
 				}
 				if (onBattleRoundUpdate != null) {
 					onBattleRoundUpdate.Invoke(gamingData.roundCount);
@@ -344,6 +344,10 @@ public class GameController : Cyvotor_ComponentSingletonObject<GameController>
 		m_gamingData.fireCount++;
     }
 	public void Fired(FireData data){
+		// The score bonus booster doubles the rings of the player's own shots.
+		if (playerController.useScoreBouns && !playerController.isAIControl) {
+			data.ring *= 2;
+		}
 		switch (gameLevel.gameMode) {
 		case ShootingGameMode.Bullet:
 		case ShootingGameMode.TimeGame:

@@ -21,6 +21,7 @@ public class UI_LevelLoseUI : Cyvotor_ComponentSingletonObject<UI_LevelLoseUI>
     {
         mainButton.SetNewListener(mainButton_OnClick);
         restartButton.SetNewListener(restartButton_OnClick);
+        watchVideoButton.SetNewListener(watchVideoButton_OnClick);
 		Hide();
     }
 
@@ -54,6 +55,8 @@ public class UI_LevelLoseUI : Cyvotor_ComponentSingletonObject<UI_LevelLoseUI>
 
     void watchVideoButton_OnClick(GameObject go)
     {
+        AdsCotroller.ShowAds();
+        RewardedVideo();
     }
 
     void RewardedVideo()
@@ -73,6 +76,7 @@ public class UI_LevelLoseUI : Cyvotor_ComponentSingletonObject<UI_LevelLoseUI>
         Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.enabled = true;
         Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.status = ShootingPlayerController.PlayerStatus.Wait;
         Cyvotor_ComponentSingletonObject<UI_GameUI>.instance.Show();
+        UI_GamingUIManager.isAim = true;
         Hide();
         watchVideo = true;
     }
