@@ -33,7 +33,16 @@ public static class Shell
                 Engine.Run(float.Parse(words[1], invariant));
                 break;
             case "click":
-                var target = Clickable(string.Join(" ", words.Skip(1).TakeWhile(w => !int.TryParse(w, out _))), words.Skip(1).Select(w => int.TryParse(w, out int n) ? n : 0).LastOrDefault(n => n > 0));
+                int nameWords = words.Length - 1;
+                if (words.Length > 2 && int.TryParse(words[nameWords], out int nth))
+                {
+                    nameWords--;
+                }
+                else
+                {
+                    nth = 1;
+                }
+                var target = Clickable(string.Join(" ", words.Skip(1).Take(nameWords)), nth);
                 if (target == null)
                 {
                     output.WriteLine("nothing to click: " + line.Substring(6));
@@ -82,12 +91,12 @@ public static class Shell
     }
 
     // The Nth active object that takes clicks and is named so or shows the name in a Text under it.
-    public static GameObject Clickable(string name, int nth = 0)
+    public static GameObject Clickable(string name, int nth = 1)
     {
         return Engine.SceneObjects()
             .Where(go => go.activeInHierarchy && go.GetComponent<IPointerClickHandler>() != null)
             .Where(go => go.name == name || go.GetComponentsInChildren<Text>().Any(t => t.text == name))
-            .Skip(Math.Max(nth, 1) - 1).FirstOrDefault();
+            .Skip(nth - 1).FirstOrDefault();
     }
 
     static void Show(TextWriter output)
