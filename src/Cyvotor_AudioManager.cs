@@ -22,8 +22,8 @@ public class Cyvotor_AudioManager
 
     public void Play(Cyvotor_AudioSetting setting)
     {
-        // An unassigned setting or one without a clip plays nothing.
-        if (setting == null || setting.clip == null)
+        // A setting without a clip plays nothing.
+        if (setting.clip == null)
         {
             return;
         }

@@ -30,9 +30,6 @@ namespace UnityEngine
         public TooltipAttribute(string tooltip) { this.tooltip = tooltip; }
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
-    public class TextAreaAttribute : Attribute { }
-
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class ExecuteInEditMode : Attribute { }
 

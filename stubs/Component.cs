@@ -66,8 +66,6 @@ namespace UnityEngine
                 }
             }
         }
-
-        public bool isActiveAndEnabled => m_enabled && gameObject.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -84,14 +82,6 @@ namespace UnityEngine
                 return null;
             }
             return Engine.StartCoroutine(this, routine);
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null)
-            {
-                routine.finished = true;
-            }
         }
 
         public void StopAllCoroutines()

@@ -49,11 +49,6 @@ namespace UnityEngine
             }
         }
 
-        public static bool IsPrefab(GameObject go)
-        {
-            return go.isPrefab;
-        }
-
         public static IEnumerable<GameObject> SceneObjects()
         {
             var found = new List<GameObject>();
@@ -626,7 +621,6 @@ namespace UnityEngine
         public static int targetFrameRate { get; set; } = -1;
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static int loadedLevel => Engine.sceneIndex;
-        public static string loadedLevelName => Engine.sceneName;
 
         public static void LoadLevel(int index)
         {

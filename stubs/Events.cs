@@ -15,8 +15,6 @@ namespace UnityEngine.Events
         List<UnityAction> Listeners => m_listeners ??= new List<UnityAction>();
 
         public void AddListener(UnityAction call) { Listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { Listeners.Remove(call); }
-        public void RemoveAllListeners() { Listeners.Clear(); }
 
         public void Invoke()
         {

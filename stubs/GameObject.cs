@@ -42,11 +42,6 @@ namespace UnityEngine
 
         public bool activeInHierarchy => m_active && (m_transform.parent == null || m_transform.parent.gameObject.activeInHierarchy);
 
-        public bool CompareTag(string value)
-        {
-            return tag == value;
-        }
-
         internal void SetActiveRaw(bool value)
         {
             m_active = value;

@@ -78,23 +78,18 @@ namespace UnityEngine
 
     public static class Physics
     {
-        public static RaycastHit[] RaycastAll(Ray ray) => RaycastAll(ray, float.PositiveInfinity);
-
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance)
+        // Every enabled collider on an active object of the scene that the ray meets, nearest first.
+        public static RaycastHit[] RaycastAll(Ray ray)
         {
             var hits = new List<RaycastHit>();
-            var seen = new HashSet<Collider>();
-            foreach (GameObject go in Engine.SceneObjects())
+            foreach (GameObject go in Engine.SceneObjects().Where(o => o.activeInHierarchy))
             {
-                if (!go.activeInHierarchy) continue;
-                foreach (Collider c in go.transform.GetComponentsInChildren<Collider>(true))
+                foreach (Collider c in go.GetComponents<Collider>())
                 {
-                    // Only the colliders on go itself; children are visited in their own turn.
-                    if (!ReferenceEquals(c.gameObject, go) || !seen.Add(c) || !c.enabled) continue;
-                    if (!c.Raycast(ray, out Vector3 point)) continue;
-                    float distance = Vector3.Distance(ray.origin, point);
-                    if (distance > maxDistance) continue;
-                    hits.Add(new RaycastHit { point = point, distance = distance, collider = c });
+                    if (c.enabled && c.Raycast(ray, out Vector3 point))
+                    {
+                        hits.Add(new RaycastHit { point = point, distance = Vector3.Distance(ray.origin, point), collider = c });
+                    }
                 }
             }
             return hits.OrderBy(h => h.distance).ToArray();

@@ -84,8 +84,6 @@ namespace UnityEngine
         }
 
         // No renderer here: normals and bounds are never used.
-        public void RecalculateNormals() { }
-        public void RecalculateBounds() { }
     }
 
     public class MeshFilter : Component
@@ -98,35 +96,12 @@ namespace UnityEngine
             set => m_mesh = value;
         }
 
-        public Mesh sharedMesh { get => m_mesh; set => m_mesh = value; }
     }
 
     public class Renderer : Component
     {
         public bool enabled = true;
-        Material m_material;
-        [NonSerialized] bool m_ownsMaterial; // a clone makes its own copy on first .material access
-
-        // As in Unity, .material gives this renderer its own copy of the shared material on first use.
-        public Material material
-        {
-            get
-            {
-                if (!m_ownsMaterial && m_material != null)
-                {
-                    m_material = new Material(m_material);
-                    m_ownsMaterial = true;
-                }
-                return m_material;
-            }
-            set { m_material = value; m_ownsMaterial = true; }
-        }
-
-        public Material sharedMaterial
-        {
-            get => m_material;
-            set { m_material = value; m_ownsMaterial = false; }
-        }
+        public Material material;
     }
 
     public class MeshRenderer : Renderer { }
@@ -134,8 +109,6 @@ namespace UnityEngine
     public class LineRenderer : Renderer
     {
         Vector3[] m_points = new Vector3[0];
-        public float startWidth = 1f;
-        public float endWidth = 1f;
 
         public int positionCount
         {
@@ -187,7 +160,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void LogWarning(object message) { Console.WriteLine(message); }
         public static void LogError(object message) { Console.WriteLine(message); }
 
         // No renderer here: nothing to draw.
@@ -217,12 +189,8 @@ namespace UnityEngine
 
         public static int GetInt(string key, int defaultValue = 0) => values.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
         public static void SetInt(string key, int value) { values[key] = value; }
-        public static float GetFloat(string key, float defaultValue = 0f) => values.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
-        public static void SetFloat(string key, float value) { values[key] = value; }
         public static string GetString(string key, string defaultValue = "") => values.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
         public static void SetString(string key, string value) { values[key] = value; }
-        public static bool HasKey(string key) => values.ContainsKey(key);
-        public static void DeleteKey(string key) { values.Remove(key); }
         public static void DeleteAll() { values.Clear(); }
         public static void Save() { } // in memory: nothing to write
     }

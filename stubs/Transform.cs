@@ -89,11 +89,6 @@ namespace UnityEngine
             return rotation * direction;
         }
 
-        public Vector3 InverseTransformDirection(Vector3 direction)
-        {
-            return Quaternion.Inverse(rotation) * direction;
-        }
-
         public void SetParent(Transform newParent)
         {
             SetParent(newParent, true);
@@ -161,11 +156,6 @@ namespace UnityEngine
             {
                 Engine.RemoveRoot(this);
             }
-        }
-
-        public int GetSiblingIndex()
-        {
-            return m_parent == null ? 0 : m_parent.children.IndexOf(this);
         }
 
         public void SetSiblingIndex(int index)

@@ -34,6 +34,5 @@ namespace UnityEngine.UI
     public class GridLayoutGroup : MonoBehaviour
     {
         public Vector2 spacing;
-        public Vector2 cellSize;
     }
 }
