@@ -18,13 +18,11 @@ namespace UnityEngine.EventSystems
     {
         public static EventSystem current { get; set; }
 
-        // The host delivers UI clicks apart from the mouse, so the aiming pointer is never over UI.
-        internal static bool pointerOverUI = false;
-
         void OnEnable() { current = this; }
 
         void OnDisable() { if (ReferenceEquals(current, this)) current = null; }
 
-        public bool IsPointerOverGameObject() => pointerOverUI;
+        // The host delivers UI clicks apart from the mouse, so the aiming pointer is never over UI.
+        public bool IsPointerOverGameObject() => false;
     }
 }

@@ -192,6 +192,5 @@ namespace UnityEngine
         public static string GetString(string key, string defaultValue = "") => values.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
         public static void SetString(string key, string value) { values[key] = value; }
         public static void DeleteAll() { values.Clear(); }
-        public static void Save() { } // in memory: nothing to write
     }
 }
