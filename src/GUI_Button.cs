@@ -14,7 +14,7 @@ public class GUI_Button : MonoBehaviour, IPointerClickHandler
 
     public void OnPointerClick(PointerEventData eventData)
     {
-        // Some buttons never get a listener (the lose screen's video button).
+        // A button clicked before its screen has set a listener does nothing.
         if (m_onClick != null)
         {
             m_onClick(gameObject);
