@@ -508,13 +508,11 @@ namespace UnityEngine
 
     public static class Time
     {
-        public const float frameTime = 1f / 60f;
+        const float frameTime = 1f / 60f;
         static float m_timeScale = 1;
 
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float unscaledTime { get; private set; }
-        public static int frameCount => Engine.frameCount;
 
         public static float timeScale
         {
@@ -526,14 +524,12 @@ namespace UnityEngine
         {
             deltaTime = frameTime * m_timeScale;
             time += deltaTime;
-            unscaledTime += frameTime;
         }
 
         internal static void Reset()
         {
             time = 0;
             deltaTime = 0;
-            unscaledTime = 0;
             m_timeScale = 1;
         }
     }

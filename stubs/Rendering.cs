@@ -25,12 +25,10 @@ namespace UnityEngine
         {
             this.width = width;
             this.height = height;
-            this.depth = depth;
         }
 
         public int width { get; set; }
         public int height { get; set; }
-        public int depth { get; set; }
         public static RenderTexture active { get; set; }
     }
 
@@ -45,17 +43,8 @@ namespace UnityEngine
     {
         public Shader shader;
         public Texture mainTexture;
-        public Color color = Color.white;
 
         public Material(Shader shader) { this.shader = shader; }
-
-        public Material(Material source)
-        {
-            name = source.name;
-            shader = source.shader;
-            mainTexture = source.mainTexture;
-            color = source.color;
-        }
     }
 
     public class Mesh : Object
