@@ -12,12 +12,10 @@ public class RuleTests
     static GameController Game(System.Func<GameLevel> pick)
     {
         Play.Start("Level");
-        var level = pick();
-        GameController.gameLevelPrefab = level;
         GameController.mPlayer = new ShootingPlayer();
         GameController.oPlayer = new ShootingPlayer();
-        Engine.LoadScene("Scene01");
-        Play.Run("wait 0.1");
+        var level = pick();
+        Play.Load(level);
         Assert.Same(level, GameController.instance.gameLevel);
         return GameController.instance;
     }
