@@ -283,16 +283,22 @@ namespace UnityEngine
         {
             foreach (var behaviour in go.components.OfType<MonoBehaviour>().ToArray())
             {
-                StopCoroutines(behaviour);
-                if (behaviour.enabledCalled)
-                {
-                    behaviour.enabledCalled = false;
-                    Send(behaviour, "OnDisable");
-                }
+                Disable(behaviour);
             }
             foreach (var child in go.transform.children.ToArray())
             {
                 Deactivate(child.gameObject);
+            }
+        }
+
+        // Stops the behaviour's coroutines and sends OnDisable once for each OnEnable.
+        static void Disable(MonoBehaviour behaviour)
+        {
+            StopCoroutines(behaviour);
+            if (behaviour.enabledCalled)
+            {
+                behaviour.enabledCalled = false;
+                Send(behaviour, "OnDisable");
             }
         }
 
@@ -360,12 +366,7 @@ namespace UnityEngine
             {
                 if (component is MonoBehaviour behaviour)
                 {
-                    StopCoroutines(behaviour);
-                    if (behaviour.enabledCalled)
-                    {
-                        behaviour.enabledCalled = false;
-                        Send(behaviour, "OnDisable");
-                    }
+                    Disable(behaviour);
                     if (behaviour.awakened)
                     {
                         Send(behaviour, "OnDestroy");
