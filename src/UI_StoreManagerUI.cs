@@ -41,8 +41,7 @@ public class UI_StoreManagerUI : Cyvotor_ComponentSingletonObject<UI_StoreManage
 
     /// <summary>
     /// The clicked object is the buy button, so the item is found by searching its parents. Gold
-    /// equal to the price is enough. Without enough gold, the tip shows its default text and
-    /// nothing is spent.
+    /// equal to the price is enough. Without enough gold, the tip says so and nothing is spent.
     /// </summary>
     void ItemUI_OnClick(GameObject go)
     {
@@ -56,6 +55,6 @@ public class UI_StoreManagerUI : Cyvotor_ComponentSingletonObject<UI_StoreManage
             Cyvotor_ComponentSingletonObject<UI_TipsUI>.instance.Show("Purchase success!");
         }
         else
-            Cyvotor_ComponentSingletonObject<UI_TipsUI>.instance.Show();
+            Cyvotor_ComponentSingletonObject<UI_TipsUI>.instance.Show("Not enough gold!");
     }
 }

@@ -64,13 +64,15 @@ public class JobTests
     public void StoreSellsABoosterOnlyForEnoughGold()
     {
         Play.Start();
-        Play.Run("wait 0.1", "click Store");
+        string screen = Play.Run("wait 0.1", "click Store", "click Buy", "wait 0.5", "screen");
+        Assert.Contains("Text: Not enough gold!", screen);
         PlayerDataManager.inter.gold = 150;
-        string screen = Play.Run("click Buy", "wait 0.5", "screen");
+        screen = Play.Run("click Buy", "wait 0.5", "screen");
         Assert.Contains("Text: Purchase success!", screen);
         Assert.Equal(50, PlayerDataManager.inter.gold);
         Assert.Equal(3, PlayerPrefs.GetInt("BoosterCountClearWind"));
-        Play.Run("click Buy 2");
+        screen = Play.Run("click Buy 2", "wait 0.5", "screen");
+        Assert.Contains("Text: Not enough gold!", screen);
         Assert.Equal(50, PlayerDataManager.inter.gold);
         Assert.Equal(0, PlayerPrefs.GetInt("BoosterCountMaxZoom"));
     }
