@@ -245,7 +245,7 @@ public class GameController : Cyvotor_ComponentSingletonObject<GameController>
 					oPlayer.SetRoundWin (gamingData.roundCount);
 				}
 				//player win
-				if (gamingData.roundCount >= 0 || HavePlayerWin ()) {
+				if (gamingData.roundCount >= ShootingPlayer.maxRound - 1 || HavePlayerWin ()) {
 					SetPlayerWin ();
 					SetStatus (GameStatus.LevelComplete);
 					playerController.enabled = false;

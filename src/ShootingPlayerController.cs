@@ -410,6 +410,8 @@ public class ShootingPlayerController : Cyvotor_ComponentSingletonObject<Shootin
 		}
         Ray r = new Ray(mainCamera.transform.position, direction);
         RaycastHit[] hits = Physics.RaycastAll(r);
+        // RaycastAll gives its hits in no order, so they are sorted nearest first.
+        System.Array.Sort(hits, (a, b) => a.distance.CompareTo(b.distance));
         if(hits.Length > 0){
             bool isHitTarget = false;
             // A piercing target lets the ray carry on to later hits and add their rings; the first

@@ -130,6 +130,15 @@ public class ShootingRedDot:ShootingItem
         }
     }
 
+    private void OnDestroy()
+    {
+        // The render texture made in LateUpdate goes with the scope.
+        if (rt != null)
+        {
+            Destroy(rt);
+        }
+    }
+
     /// <summary>
     /// Frustum corners at the given depth: [0] top-left, [1] top-right, [2] bottom-left, [3]
     /// bottom-right. FOV 60 at distance 10 gives up = 10 * tan 30° ≈ 5.77.

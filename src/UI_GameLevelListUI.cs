@@ -114,7 +114,11 @@ public class UI_GameLevelListUI : Cyvotor_ComponentSingletonObject<UI_GameLevelL
 
     private void PlayButton_OnClick(GameObject go)
     {
-        // Plays the selected icon's level, which is null if no level is unlocked.
+        // Plays the selected icon's level; with no level unlocked none is selected.
+        if (lastUnlockIcon == null)
+        {
+            return;
+        }
         GameController.gameLevelPrefab = lastUnlockIcon.getLevel;
 
         string loadSceneName = "Scene01";

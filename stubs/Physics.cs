@@ -78,7 +78,8 @@ namespace UnityEngine
 
     public static class Physics
     {
-        // Every enabled collider on an active object of the scene that the ray meets, nearest first.
+        // Every enabled collider on an active object of the scene that the ray meets, in scene order:
+        // as in Unity, the hits come in no order of distance.
         public static RaycastHit[] RaycastAll(Ray ray)
         {
             var hits = new List<RaycastHit>();
@@ -92,7 +93,7 @@ namespace UnityEngine
                     }
                 }
             }
-            return hits.OrderBy(h => h.distance).ToArray();
+            return hits.ToArray();
         }
     }
 }

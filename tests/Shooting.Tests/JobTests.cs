@@ -58,6 +58,12 @@ public class JobTests
         Play.Run("click Play");
         Assert.Equal("Scene01", Engine.sceneName);
         Assert.Same(Assets.levels[0], GameController.instance.gameLevel);
+
+        // With no level unlocked, nothing is selected and Play stays on the list.
+        Play.Start();
+        Assets.Set(Assets.levels[0], "m_isUnlock", false);
+        Play.Run("wait 0.1", "click Play", "wait 0.1");
+        Assert.Equal("Level", Engine.sceneName);
     }
 
     [Fact]
@@ -172,11 +178,18 @@ public class JobTests
             Play.Run(Play.Shot);
             Play.Run("wait 14");
         }
+        Assert.Equal(72, GameController.mPlayer.GetRoundData(0).score);
+        Assert.Equal(GameController.GameStatus.Gaming, GameController.instance.gameStatus);
+        Assert.Equal(1, data.roundCount);
+        for (int i = 0; i < 12 && GameController.instance.gameStatus == GameController.GameStatus.Gaming; i++)
+        {
+            Play.Run(Play.Shot);
+            Play.Run("wait 14");
+        }
         screen = Play.Run("wait 1", "screen");
         Assert.Equal(GameController.GameStatus.LevelComplete, GameController.instance.gameStatus);
-        Assert.Equal(72, GameController.mPlayer.GetRoundData(0).score);
-        bool won = GameController.oPlayer.GetRoundData(0).score < 72;
-        Assert.Contains(won ? "Title: YOU WIN!" : "Title: LEVEL THE SCORE", screen);
+        Assert.Contains("Title: YOU WIN!", screen);
+        Assert.Contains("RoundsWon: 2:0", screen);
         Assert.Equal(1, PlayerDataManager.inter.winCount);
         Assert.Equal(300, PlayerDataManager.inter.gold);
     }
@@ -266,8 +279,11 @@ public class JobTests
     public void BackKeyInALevelReturnsToTheLevelList()
     {
         Play.Level(0);
+        var scopeTexture = ShootingPlayerController.instance.redDot.lens.material.mainTexture;
+        Assert.True(scopeTexture != null);
         Play.Run("press Escape", "wait 0.1");
         Assert.Equal("Level", Engine.sceneName);
+        Assert.True(scopeTexture == null);
     }
 
     [Fact]

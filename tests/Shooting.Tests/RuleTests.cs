@@ -146,35 +146,37 @@ public class RuleTests
         Assert.Equal(300, game.gamingData.bounsGold);
     }
 
-    // A battle set is 12 shots; the round goes to the higher score, a tie to both. The match ends
-    // after the first set, as the code has it (roundCount >= 0).
+    // A battle set is 12 shots; the round goes to the higher score, a tie to both. The match goes
+    // on until the trailing player can't catch up or the last round is played.
     [Theory]
-    [InlineData(50, 40, true, false)]
-    [InlineData(40, 50, false, true)]
-    [InlineData(45, 45, true, true)]
-    public void BattleSetDecidesRoundAndMatchWinners(int mScore, int oScore, bool mWins, bool oWins)
+    [InlineData(new[] { 50, 50 }, new[] { 40, 40 }, true, false)]
+    [InlineData(new[] { 50, 40, 40 }, new[] { 40, 50, 50 }, false, true)]
+    [InlineData(new[] { 45, 45, 45 }, new[] { 45, 45, 45 }, true, true)]
+    public void BattleSetsDecideRoundAndMatchWinners(int[] mScores, int[] oScores, bool mWins, bool oWins)
     {
         var game = Game(() => Assets.battleLevel);
         int goldBefore = PlayerDataManager.inter.gold;
         int winsBefore = PlayerDataManager.inter.winCount;
-        for (int shot = 0; shot < 11; shot++)
-        {
-            game.NextRound();
-        }
-        Assert.Equal(GameController.GameStatus.Gaming, game.gameStatus);
-        Assert.Equal(11, game.gamingData.setFireCount);
-
-        GameController.mPlayer.SetRoundScore(0, mScore);
-        GameController.oPlayer.SetRoundScore(0, oScore);
         bool winnerSetAtStatus = false;
         game.onGameStatusChange += status => winnerSetAtStatus = GameController.mPlayer.isWin == mWins;
-        game.NextRound();
+        for (int round = 0; round < mScores.Length; round++)
+        {
+            Assert.Equal(GameController.GameStatus.Gaming, game.gameStatus);
+            Assert.Equal(round, game.gamingData.roundCount);
+            for (int shot = 0; shot < 11; shot++)
+            {
+                game.NextRound();
+            }
+            Assert.Equal(11, game.gamingData.setFireCount);
+            GameController.mPlayer.SetRoundScore(round, mScores[round]);
+            GameController.oPlayer.SetRoundScore(round, oScores[round]);
+            game.NextRound();
+            Assert.Equal(0, game.gamingData.setFireCount);
+            Assert.Equal(mScores[round] >= oScores[round], GameController.mPlayer.GetRoundWin(round));
+            Assert.Equal(mScores[round] <= oScores[round], GameController.oPlayer.GetRoundWin(round));
+        }
 
         Assert.Equal(GameController.GameStatus.LevelComplete, game.gameStatus);
-        Assert.Equal(0, game.gamingData.setFireCount);
-        Assert.Equal(1, game.gamingData.roundCount);
-        Assert.Equal(mWins, GameController.mPlayer.GetRoundWin(0));
-        Assert.Equal(oWins, GameController.oPlayer.GetRoundWin(0));
         Assert.Equal(mWins, GameController.mPlayer.isWin);
         Assert.Equal(oWins, GameController.oPlayer.isWin);
         Assert.True(winnerSetAtStatus);
@@ -257,6 +259,11 @@ public class RuleTests
         var blocked = Aim();
         Assert.Equal(12, blocked.ring);
         Assert.Equal(new[] { front }, blocked.targets);
+
+        // The hits come in scene order: the nearer target still stops the shot when it is later.
+        front.transform.localPosition = new Vector3(0, 1.37f, 10);
+        Assert.Equal(new[] { back }, Aim().targets);
+        front.transform.localPosition = new Vector3(0, 1.37f, 0);
 
         front.isPuncture = true;
         var pierced = Aim();
