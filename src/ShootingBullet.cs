@@ -85,7 +85,7 @@ public class ShootingBullet : ShootingItem
                     var target = currentFireData.targets[hitID-1];
                     ShowBulletHoles(target,fromPos);
                 }
-                Cyvotor_ComponentSingletonObject<GameController>.instance.Fired(currentFireData);
+                GameController.instance.Fired(currentFireData);
                 _isHit = true;
                 gameObject.SetActive(false);
                 Destroy(gameObject,1);

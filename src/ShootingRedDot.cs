@@ -25,9 +25,9 @@ public class ShootingRedDot:ShootingItem
     private Vector3 upLeftPoint, upRightPoint,  downLeftPoint;
     void Start()
     {
-        redDotCamera = Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.redDotCamera;
-        mainCamera = Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.mainCamera;
-        gunCamera = Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.gunCamera;
+        redDotCamera = ShootingPlayerController.instance.redDotCamera;
+        mainCamera = ShootingPlayerController.instance.mainCamera;
+        gunCamera = ShootingPlayerController.instance.gunCamera;
         meshFilter = lens.GetComponent<MeshFilter>();
         uvs = meshFilter.mesh.uv;
         // Bounds start at 0, so they always include the mesh origin; a lens mesh that does not
@@ -101,7 +101,7 @@ public class ShootingRedDot:ShootingItem
         for (int i = 0; i < uvs.Length; i++)
         {
             Vector2 point = uvs[i];
-            if (!Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.isAIControl)
+            if (!ShootingPlayerController.instance.isAIControl)
             {
                 newUVs[i] = new Vector2(leftPoint + point.x * width, downPoint + point.y * height);
             }

@@ -38,10 +38,10 @@ public class UI_GameUI : Cyvotor_ComponentSingletonObject<UI_GameUI>
 
     void Start()
     {
-        Cyvotor_ComponentSingletonObject<GameController>.instance.onWindUpdate += OnWindUpdate;
-        Cyvotor_ComponentSingletonObject<GameController>.instance.onGetScore += OnScoreGet;
+        GameController.instance.onWindUpdate += OnWindUpdate;
+        GameController.instance.onGetScore += OnScoreGet;
 
-        if (Cyvotor_ComponentSingletonObject<GameController>.instance.haveWind)
+        if (GameController.instance.haveWind)
         {
             windUI.SetActive(true);
         }
@@ -55,16 +55,16 @@ public class UI_GameUI : Cyvotor_ComponentSingletonObject<UI_GameUI>
         maxZoomButton.SetNewListener(GameBooster_OnClick);
         scoreBounsButton.SetNewListener(GameBooster_OnClick);
 
-        switch(Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.gameMode)
+        switch(GameController.instance.gameLevel.gameMode)
         {
             case ShootingGameMode.Bullet:
                 // The three-star score is the top of the bar; star markers sit at their fraction
                 // of it, so 500 out of 1000 on a 600-wide slider lands at x=0.
-                maxScore = Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.GetStarScore(3);
+                maxScore = GameController.instance.gameLevel.GetStarScore(3);
                 float width = scoreSlider.GetComponent<RectTransform>().sizeDelta.x;
                 for (int i = 0; i < stars.Length; ++i)
                 {
-                    float score = Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.GetStarScore(i + 1);
+                    float score = GameController.instance.gameLevel.GetStarScore(i + 1);
                     float percent = score / maxScore;
                     stars[i].transform.localPosition = new Vector3(percent * width - width * 0.5f, 40, 0);
                 }
@@ -95,8 +95,8 @@ public class UI_GameUI : Cyvotor_ComponentSingletonObject<UI_GameUI>
 
     void Update()
     {
-        float currentScore = Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.gameScore;
-        scoreText.text = currentScore.ToString() + "/" + Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.GetStarScore(3);
+        float currentScore = GameController.instance.gamingData.gameScore;
+        scoreText.text = currentScore.ToString() + "/" + GameController.instance.gameLevel.GetStarScore(3);
 
         // maxScore is set only in Bullet mode; in other modes it stays 0 and the division gives
         // infinity or NaN.
@@ -105,7 +105,7 @@ public class UI_GameUI : Cyvotor_ComponentSingletonObject<UI_GameUI>
 
     private void pauseButton_OnClick(GameObject go)
     {
-        Cyvotor_ComponentSingletonObject<UI_PauseUI>.instance.Show();
+        UI_PauseUI.instance.Show();
         UI_GamingUIManager.isAim = false;
 
         AdsCotroller.ShowAds();

@@ -69,15 +69,15 @@ public class UI_GameUI_GameBoosterUI : MonoBehaviour
         switch (booster.type)
         {
             case ShootingGameBooster.BoosterType.ClearWind:
-                Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.useClearWind = true;
+                ShootingPlayerController.instance.useClearWind = true;
                 break;
 
             case ShootingGameBooster.BoosterType.MaxZoom:
-                Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.useMaxZoom = true;
+                ShootingPlayerController.instance.useMaxZoom = true;
                 break;
 
             case ShootingGameBooster.BoosterType.ScoreBouns:
-                Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.useScoreBouns = true;
+                ShootingPlayerController.instance.useScoreBouns = true;
                 break;
         }
 

@@ -13,8 +13,8 @@ public class UI_Game_BattleUI : MonoBehaviour
 
     void Start()
     {
-        Cyvotor_ComponentSingletonObject<GameController>.instance.onBattleRoundUpdate += OnRoundUpdate;
-        Cyvotor_ComponentSingletonObject<GameController>.instance.onPlayerChange += OnPlayerChanger;
+        GameController.instance.onBattleRoundUpdate += OnRoundUpdate;
+        GameController.instance.onPlayerChange += OnPlayerChanger;
 
         if (GameController.mPlayer != null)
         {
@@ -31,12 +31,12 @@ public class UI_Game_BattleUI : MonoBehaviour
     {
         // Two shots count as one set; with setFireCount 4, shootCount is 3 and "3" sets are shown
         // as left, assuming six sets.
-        int shootCount = (int)(Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.setFireCount / 2.0f) + 1;
+        int shootCount = (int)(GameController.instance.gamingData.setFireCount / 2.0f) + 1;
         setText.text = (6 - shootCount).ToString();
 
         // Scores are read each frame for the current round; text stays as it was when there is no
         // round data.
-        var mRoundData = GameController.mPlayer.GetRoundData(Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.roundCount);
+        var mRoundData = GameController.mPlayer.GetRoundData(GameController.instance.gamingData.roundCount);
         int mScore = 0;
         if (mRoundData != null)
         {
@@ -44,7 +44,7 @@ public class UI_Game_BattleUI : MonoBehaviour
             mPlayerUI.scoreText.text = mScore.ToString();
         }
 
-        var aiRoundData = GameController.oPlayer.GetRoundData(Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.roundCount);
+        var aiRoundData = GameController.oPlayer.GetRoundData(GameController.instance.gamingData.roundCount);
         int aiScore = 0;
         if (aiRoundData != null)
         {
@@ -62,7 +62,7 @@ public class UI_Game_BattleUI : MonoBehaviour
             mPlayerUI.transform.SetSiblingIndex(0);
         }
 
-        if (GameController.mPlayer == Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.currentPlayer)
+        if (GameController.mPlayer == GameController.instance.gamingData.currentPlayer)
         {
             currentPlayerFlash.position = mPlayerUI.transform.position;
         }

@@ -14,7 +14,7 @@ public class UI_GamingUIManager : MonoBehaviour
 
         isAim = true;
         obj = GameObject.FindGameObjectWithTag("objplayercanvas");
-        Cyvotor_ComponentSingletonObject<GameController>.instance.onGameStatusChange += OnGameStatusChange;
+        GameController.instance.onGameStatusChange += OnGameStatusChange;
 	}
 	
 	/// <summary>
@@ -48,8 +48,8 @@ public class UI_GamingUIManager : MonoBehaviour
                 break;
 
             case GameController.GameStatus.LevelLose:
-                Cyvotor_ComponentSingletonObject<UI_GameUI>.instance.Hide();
-                Cyvotor_ComponentSingletonObject<UI_LevelLoseUI>.instance.Show();
+                UI_GameUI.instance.Hide();
+                UI_LevelLoseUI.instance.Show();
 		        isAim=false;
                 break;
         }
@@ -62,9 +62,9 @@ public class UI_GamingUIManager : MonoBehaviour
     IEnumerator LevelComplete()
     {
         yield return new WaitForSeconds(0.4f);
-        Cyvotor_ComponentSingletonObject<UI_GameUI>.instance.Hide();
+        UI_GameUI.instance.Hide();
         yield return new WaitForSeconds(0.6f);
-        Cyvotor_ComponentSingletonObject<UI_LevelCompleteUI>.instance.Show();
+        UI_LevelCompleteUI.instance.Show();
 		isAim=false;
     }
 }

@@ -40,10 +40,10 @@ public class UI_LevelCompleteUI : Cyvotor_ComponentSingletonObject<UI_LevelCompl
 
         // Shows the score against the three-star threshold. For example, 850 with GetStarScore(3)
         // at 1200 reads "850/1200".
-        scoreText.text = Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.gameScore 
-                        + "/" + Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.GetStarScore(3);
+        scoreText.text = GameController.instance.gamingData.gameScore 
+                        + "/" + GameController.instance.gameLevel.GetStarScore(3);
 
-        switch (Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.gameMode)
+        switch (GameController.instance.gameLevel.gameMode)
         {
             case ShootingGameMode.Bullet:
             case ShootingGameMode.TimeGame:
@@ -51,10 +51,10 @@ public class UI_LevelCompleteUI : Cyvotor_ComponentSingletonObject<UI_LevelCompl
                 battleUI.SetActive(false);
                 restartButton.gameObject.SetActive(true);
                 nextButton.gameObject.SetActive(true);
-                Debug.Log("Star:" + Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.starLevel);
+                Debug.Log("Star:" + GameController.instance.gamingData.starLevel);
                 // starLevel counts from 1, so 3 stars picks starLevelIcon[2]. A star level of 0 or
                 // beyond the array keeps the current sprite.
-                int index = Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.starLevel - 1;
+                int index = GameController.instance.gamingData.starLevel - 1;
                 if (index < starLevelIcon.Length && index >= 0)
                     starLevelImage.sprite = starLevelIcon[index];
                 break;
@@ -83,9 +83,9 @@ public class UI_LevelCompleteUI : Cyvotor_ComponentSingletonObject<UI_LevelCompl
     public void restartButton_OnClick(GameObject go)
     {
         string loadSceneName = "Scene01";
-        if (!string.IsNullOrEmpty(Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.loadSceneName))
+        if (!string.IsNullOrEmpty(GameController.instance.gameLevel.loadSceneName))
         {
-            loadSceneName = Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.loadSceneName;
+            loadSceneName = GameController.instance.gameLevel.loadSceneName;
         }
 
         SceneManager.LoadScene(loadSceneName);
@@ -97,7 +97,7 @@ public class UI_LevelCompleteUI : Cyvotor_ComponentSingletonObject<UI_LevelCompl
     /// </summary>
     void nextButton_OnClick(GameObject go)
     {
-        GameLevel nextLevel = Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.GetNextLevel();
+        GameLevel nextLevel = GameController.instance.gameLevel.GetNextLevel();
         GameController.gameLevelPrefab = nextLevel;
 
         string loadSceneName = "Scene01";

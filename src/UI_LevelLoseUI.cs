@@ -45,12 +45,12 @@ public class UI_LevelLoseUI : Cyvotor_ComponentSingletonObject<UI_LevelLoseUI>
 
     void mainButton_OnClick(GameObject go)
     {
-        Cyvotor_ComponentSingletonObject<UI_LevelCompleteUI>.instance.mainButton_OnClick(go);
+        UI_LevelCompleteUI.instance.mainButton_OnClick(go);
     }
 
     void restartButton_OnClick(GameObject go)
     {
-        Cyvotor_ComponentSingletonObject<UI_LevelCompleteUI>.instance.restartButton_OnClick(go);
+        UI_LevelCompleteUI.instance.restartButton_OnClick(go);
     }
 
     void watchVideoButton_OnClick(GameObject go)
@@ -71,11 +71,11 @@ public class UI_LevelLoseUI : Cyvotor_ComponentSingletonObject<UI_LevelLoseUI>
     /// </summary>
     void GetReward()
     {
-        Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.fireCount -= 2;
-        Cyvotor_ComponentSingletonObject<GameController>.instance.gameStatus = GameController.GameStatus.Gaming;
-        Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.enabled = true;
-        Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.status = ShootingPlayerController.PlayerStatus.Wait;
-        Cyvotor_ComponentSingletonObject<UI_GameUI>.instance.Show();
+        GameController.instance.gamingData.fireCount -= 2;
+        GameController.instance.gameStatus = GameController.GameStatus.Gaming;
+        ShootingPlayerController.instance.enabled = true;
+        ShootingPlayerController.instance.status = ShootingPlayerController.PlayerStatus.Wait;
+        UI_GameUI.instance.Show();
         UI_GamingUIManager.isAim = true;
         Hide();
         watchVideo = true;

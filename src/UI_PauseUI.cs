@@ -35,7 +35,7 @@ public class UI_PauseUI : Cyvotor_ComponentSingletonObject<UI_PauseUI>
     /// </summary>
     void mainButton_OnClick(GameObject go)
     {
-        Cyvotor_ComponentSingletonObject<UI_LevelCompleteUI>.instance.mainButton_OnClick(go);
+        UI_LevelCompleteUI.instance.mainButton_OnClick(go);
         Hide();
     }
 

@@ -35,11 +35,11 @@ public class UI_RedDotUI : MonoBehaviour
     {
         if (changeStatus == ShootingPlayerController.PlayerStatus.Aim)
         {
-            if (Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.currentPlayer != GameController.oPlayer || GameController.oPlayer==null)
+            if (GameController.instance.gamingData.currentPlayer != GameController.oPlayer || GameController.oPlayer==null)
             { 
             ui.SetActive(true);
             // Base size 512 scaled by lensSize, e.g. 1.5 gives 768x768.
-            redDot.sizeDelta = new Vector2(512, 512) * Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.redDot.lensSize;
+            redDot.sizeDelta = new Vector2(512, 512) * ShootingPlayerController.instance.redDot.lensSize;
             }
         }
         else

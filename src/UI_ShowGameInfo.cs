@@ -48,32 +48,32 @@ public class UI_ShowGameInfo : MonoBehaviour
         {
             // Shots left: bulletLimit - fireCount, e.g. 10 - 7 shows "3".
             case InfoType.Bullet:
-                text.text = (Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.bulletLimit - Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.fireCount).ToString();
+                text.text = (GameController.instance.gameLevel.bulletLimit - GameController.instance.gamingData.fireCount).ToString();
                 break;
 
             case InfoType.Score:
-                text.text = Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.gameScore.ToString();
+                text.text = GameController.instance.gamingData.gameScore.ToString();
                 break;
 
             case InfoType.BestScore:
-                text.text = Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.bestScore.ToString();
+                text.text = GameController.instance.gameLevel.bestScore.ToString();
                 break;
 
             case InfoType.RoundLeft:
-                text.text = Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.roundLeft.ToString();
+                text.text = GameController.instance.gamingData.roundLeft.ToString();
                 break;
 
             case InfoType.TimeLeft:
-                text.text = Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.gameTimeLeft.ToString();
+                text.text = GameController.instance.gamingData.gameTimeLeft.ToString();
                 break;
 
             // Two decimals, e.g. 4.5 shows "4.50".
             case InfoType.TimeFloatLeft:
-                text.text = Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.gameTimeFloatLeft.ToString("0.00");
+                text.text = GameController.instance.gamingData.gameTimeFloatLeft.ToString("0.00");
                 break;
 			
 			case InfoType.BounsGold:
-				text.text = Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.bounsGold.ToString();
+				text.text = GameController.instance.gamingData.bounsGold.ToString();
 				break;
         }
     }

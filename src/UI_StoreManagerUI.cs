@@ -52,9 +52,9 @@ public class UI_StoreManagerUI : Cyvotor_ComponentSingletonObject<UI_StoreManage
         {
             PlayerDataManager.inter.gold -= data.price;
             data.booster.ChangeCount(data.count);
-            Cyvotor_ComponentSingletonObject<UI_TipsUI>.instance.Show("Purchase success!");
+            UI_TipsUI.instance.Show("Purchase success!");
         }
         else
-            Cyvotor_ComponentSingletonObject<UI_TipsUI>.instance.Show("Not enough gold!");
+            UI_TipsUI.instance.Show("Not enough gold!");
     }
 }
