@@ -36,7 +36,7 @@ public class GamingData{
     public int roundLeft{
         get{
             // A match has three rounds, matching the size of ShootingPlayer.rounds.
-            int roundLeftTemp = 3 - roundCount;
+            int roundLeftTemp = ShootingPlayer.maxRound - roundCount;
             roundLeftTemp = roundLeftTemp < 0 ? 0 : roundLeftTemp;
             return roundLeftTemp;
         }
@@ -71,7 +71,7 @@ public class ShootingPlayer{
     /// One entry for each of the three rounds; index checks below return null or false, or do
     /// nothing, for indices past the end.
     /// </summary>
-    public RoundData[] rounds = new RoundData[3]{new RoundData(), new RoundData(), new RoundData()};
+    public RoundData[] rounds = new RoundData[maxRound]{new RoundData(), new RoundData(), new RoundData()};
     public RoundData GetRoundData(int index){
         if(index < rounds.Length){
             return rounds[index];

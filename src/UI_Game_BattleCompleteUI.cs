@@ -16,7 +16,7 @@ public class UI_Game_BattleCompleteUI : MonoBehaviour
         int oPlayerScore = 0;
 
         // Only rounds 0 to 2 are counted; the score is the number of rounds each player won.
-        for (int i = 0; i < 3; ++i)
+        for (int i = 0; i < ShootingPlayer.maxRound; ++i)
         {
             ShootingPlayer.RoundData mPlayerRoundData = GameController.mPlayer.GetRoundData(i);
             ShootingPlayer.RoundData oPlayerRoundData = GameController.oPlayer.GetRoundData(i);
