@@ -32,7 +32,7 @@ public class UI_StoreManagerUI : Cyvotor_ComponentSingletonObject<UI_StoreManage
         {
             StoreItemData data = itemDatas[i];
 
-            GameObject go = (GameObject)Instantiate(itemUI.gameObject, itemUIRoot);
+            GameObject go = Instantiate(itemUI.gameObject, itemUIRoot);
             UI_Store_ItemUI ui = go.GetComponent<UI_Store_ItemUI>();
             ui.SetData(data);
             ui.SetNewListener(ItemUI_OnClick);
